@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sizes and places this camera's viewport as an inset over the main camera, which it finds through
-/// CameraMan at Start.
+/// FollowPlayers at Start.
 /// </summary>
 public class FollowPlayerOnScreen : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class FollowPlayerOnScreen : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _c = FindObjectOfType<CameraMan>().GetComponent<Camera>();
+        _c = FindObjectOfType<FollowPlayers>().GetComponent<Camera>();
         _thisCamera = GetComponent<Camera>();
     }
 

@@ -141,10 +141,9 @@ public class FollowPlayers : MonoBehaviour
 
         // Restrict scaled area to where its allowed to go
         scaledArea = playArea;
-        // This computes playArea.height minus desiredZoom / maxSize, since multiplying by 1
-        // happens first.
-        scaledArea.height = playArea.height * 1 - desiredZoom / maxSize;
-        scaledArea.width = playArea.width * 1 - desiredZoom / maxSize;
+        // Shrinks the area by the zoom's share of maxSize, so a wider shot is held closer in.
+        scaledArea.height = playArea.height * (1 - desiredZoom / maxSize);
+        scaledArea.width = playArea.width * (1 - desiredZoom / maxSize);
         scaledArea.x = -scaledArea.width / 2;
         scaledArea.y = -scaledArea.height / 2;
 
