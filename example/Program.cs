@@ -130,8 +130,8 @@ public static class Program
             switch (frame)
             {
                 case 30: ReInput.controllers.PressAnyButton(); break;
-                case 60: play.OnPointerEnter(new PointerEventData()); play.OnSelect(new BaseEventData()); break;
-                case 90: play.OnPointerExit(new PointerEventData()); play.OnDeselect(new BaseEventData()); quit.OnPointerEnter(new PointerEventData()); volumeTrigger.OnSelect(new BaseEventData()); break;
+                case 40: play.OnPointerEnter(new PointerEventData()); play.OnSelect(new BaseEventData()); break;
+                case 80: play.OnPointerExit(new PointerEventData()); play.OnDeselect(new BaseEventData()); quit.OnPointerEnter(new PointerEventData()); volumeTrigger.OnSelect(new BaseEventData()); break;
                 case 120: quit.OnPointerExit(new PointerEventData()); volumeTrigger.OnDeselect(new BaseEventData()); play.OnPointerClick(new PointerEventData()); break;
                 case 900: quit.OnPointerClick(new PointerEventData()); break;
             }
