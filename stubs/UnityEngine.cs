@@ -272,15 +272,14 @@ namespace UnityEngine
             public string kind;
             public Color color;
             public Vector3 from, to;
-            public float radius;
         }
 
         public static Color color = Color.white;
         public static readonly List<Shape> drawn = new List<Shape>();
 
         public static void DrawLine(Vector3 from, Vector3 to) { drawn.Add(new Shape { kind = "Line", color = color, from = from, to = to }); }
-        public static void DrawSphere(Vector3 center, float radius) { drawn.Add(new Shape { kind = "Sphere", color = color, from = center, radius = radius }); }
-        public static void DrawWireSphere(Vector3 center, float radius) { drawn.Add(new Shape { kind = "WireSphere", color = color, from = center, radius = radius }); }
+        public static void DrawSphere(Vector3 center, float radius) { drawn.Add(new Shape { kind = "Sphere", color = color, from = center }); }
+        public static void DrawWireSphere(Vector3 center, float radius) { drawn.Add(new Shape { kind = "WireSphere", color = color, from = center }); }
     }
 
     public static class Time
