@@ -153,22 +153,24 @@ public class ClusterManager : MonoBehaviour
         {
             players.Remove(player);
         }
-        aRemoval.Clear();
-
-        // Second pass picks up players who are only in range of members added by the first pass,
-        // e.g. a chain A-B-C where C is too far from A.
-        foreach (var player in players)
+        // Further passes pick up players who are only in range of members added by an earlier pass,
+        // e.g. a chain A-B-C where C is too far from A, until a pass adds no one.
+        do
         {
-            if (cluster.encloses(player.transform, clusterDistance))
+            aRemoval.Clear();
+            foreach (var player in players)
             {
-                cluster.Add(player.transform);
-                aRemoval.Add(player);
+                if (cluster.encloses(player.transform, clusterDistance))
+                {
+                    cluster.Add(player.transform);
+                    aRemoval.Add(player);
+                }
             }
-        }
-        foreach (var player in aRemoval)
-        {
-            players.Remove(player);
-        }
+            foreach (var player in aRemoval)
+            {
+                players.Remove(player);
+            }
+        } while (aRemoval.Count > 0);
 
         if (players.Count > 0)
         {

@@ -17,11 +17,11 @@ public class ClusterTests : SceneTest
     [Fact]
     public void GroupsTheLivingPlayersEachFrame()
     {
-        // 50 is only in range of 25, which joins after it.
-        var clusters = Arena(0, 50, 25, 500);
+        // A chain listed far end first: 75 is only in range of 50, and 50 only of 25.
+        var clusters = Arena(0, 75, 50, 25, 500);
         Run(0.05f);
 
-        Assert.Equal(3, clusters.getCluster(0).getSize());
+        Assert.Equal(4, clusters.getCluster(0).getSize());
         Assert.Equal(1, clusters.getCluster(1).getSize());
         Assert.False(clusters.getCluster(2).isActive());
         Assert.Null(clusters.getCluster(4));
@@ -33,7 +33,7 @@ public class ClusterTests : SceneTest
 
         Host.Scene.Last(g => g.tag == "Player").SetActive(false);
         Run(0.05f);
-        Assert.Equal(3, clusters.getCluster(0).getSize());
+        Assert.Equal(4, clusters.getCluster(0).getSize());
         Assert.False(clusters.getCluster(1).isActive());
     }
 
