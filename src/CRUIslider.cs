@@ -11,7 +11,7 @@ public class CRUIslider : MonoBehaviour {
     [SerializeField]
     public string text;
     string _text;
-    bool enabled = false;
+    bool selected = false;
     Regex cleaner;
     // Use this for initialization
     void Start () {
@@ -34,14 +34,14 @@ public class CRUIslider : MonoBehaviour {
 
     public void OnDeselect()
     {
-        enabled = false;
+        selected = false;
         _text = "^c888f" + text;
         tm.text = _text;
        
     }
     public void OnSelect()
     {
-        enabled = true;
+        selected = true;
         _text = "^cffff" + text;
         tm.text = _text; 
     }
