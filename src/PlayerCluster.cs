@@ -58,8 +58,7 @@ public class PlayerCluster {
 	}
 
 	void updateCentroid() {
-        var bounds = getBounds();
-		centroid = (Vector3)bounds.center;
+		centroid = getBounds().center;
 	}
 
 	public void Clear() {
