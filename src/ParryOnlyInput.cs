@@ -26,8 +26,7 @@ public class ParryOnlyInput : PlayerInput
         Collider2D[] targets = Physics2D.OverlapCircleAll(transform.position, 50f);
         if (targets.Length > 1)
         {
-            Vector3 closest;
-            closest = closestTarget(targets);
+            Vector3 closest = closestTarget(targets);
             // While parrying it heads for the second-closest target instead.
             if (pc.state == BasePlayerController.PlayerState.Parrying)
             {
