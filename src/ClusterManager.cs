@@ -139,17 +139,17 @@ public class ClusterManager : MonoBehaviour
         cluster.Add(currentPlayer);
         players.Remove(players[0]);
 
-        var aRemoval = new List<GameObject>();
+        var absorbed = new List<GameObject>();
 
         foreach (var player in players)
         {
             if (cluster.encloses(player.transform, clusterDistance))
             {
                 cluster.Add(player.transform);
-                aRemoval.Add(player);
+                absorbed.Add(player);
             }
         }
-        foreach (var player in aRemoval)
+        foreach (var player in absorbed)
         {
             players.Remove(player);
         }
@@ -157,20 +157,20 @@ public class ClusterManager : MonoBehaviour
         // e.g. a chain A-B-C where C is too far from A, until a pass adds no one.
         do
         {
-            aRemoval.Clear();
+            absorbed.Clear();
             foreach (var player in players)
             {
                 if (cluster.encloses(player.transform, clusterDistance))
                 {
                     cluster.Add(player.transform);
-                    aRemoval.Add(player);
+                    absorbed.Add(player);
                 }
             }
-            foreach (var player in aRemoval)
+            foreach (var player in absorbed)
             {
                 players.Remove(player);
             }
-        } while (aRemoval.Count > 0);
+        } while (absorbed.Count > 0);
 
         if (players.Count > 0)
         {
