@@ -42,11 +42,11 @@ public class FollowPlayers : MonoBehaviour
     {
         _c = GetComponent<Camera>();
 
-        GameObject[] conns = GameObject.FindGameObjectsWithTag("Player");
-        targets = new Transform[conns.Length];
-        for (int i = 0; i < conns.Length; i++)
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        targets = new Transform[players.Length];
+        for (int i = 0; i < players.Length; i++)
         {
-            targets[i] = conns[i].transform;
+            targets[i] = players[i].transform;
         }
 
 
